@@ -301,8 +301,7 @@ public class Enemy_flower : MonoBehaviour
             {
                 for (int i = 0; i < EnemyBombs.Length; i++)
                 {
-                    // The spawn z is set to 0.
-                    Instantiate(EnemyBombs[i], new Vector3(throwPos.position.x, throwPos.position.y), Quaternion.Euler(0, 0, 0));
+                    // The direction is written to the prefab before the copy is made, so the bomb carries it.
                     if (i == 0)
                     {
                         EnemyBombs[i].GetComponent<EnemyBulletFlower>().shootDir = EnemyBulletFlower.ShootDirction.Hor;
@@ -315,6 +314,8 @@ public class Enemy_flower : MonoBehaviour
                     {
                         EnemyBombs[i].GetComponent<EnemyBulletFlower>().shootDir = EnemyBulletFlower.ShootDirction.Left_Up;
                     }
+                    // The spawn z is set to 0.
+                    Instantiate(EnemyBombs[i], new Vector3(throwPos.position.x, throwPos.position.y), Quaternion.Euler(0, 0, 0));
                 }
             }
         }

@@ -188,9 +188,8 @@ public class Enemy_tank : MonoBehaviour {
         if (HP <= 0)
         {
             state = State.Die;
+            isDie = true;
         }
-        // After the first call, every later call returns at the guard whatever HP remains.
-        isDie = true;
 
     }
 

@@ -92,8 +92,8 @@ public class GameManager : MonoBehaviour {
 				if(currVal < sVal)
 				{
 					// The step is score/60, so the count takes about 60 frames. For example, a
-					// score of 600 rises 10 per frame. Scores below 60 step by 1.
-					currVal+= Mathf.Max(1, sVal/60);
+					// score of 600 rises 10 per frame. Scores below 60 step by 1. It stops on the score.
+					currVal = Mathf.Min(sVal, currVal + Mathf.Max(1, sVal/60));
 					winScore.text = currVal.ToString();
 				}
 				else
@@ -118,6 +118,7 @@ public class GameManager : MonoBehaviour {
 		public void OnGameWin()
 		{
 			tween_gameWin.PlayForward();
+			state = GameState.Win;
 			StartCoroutine(CountScore());
 			MessageToJava.PassToJava();
 		}
@@ -139,6 +140,7 @@ public class GameManager : MonoBehaviour {
 	    public void AddScore(int value)
 	    {
 	        InfoManager._instance.SaveScore(value);
+	        lab_score.text = InfoManager._instance.score.ToString();
 	    }
 
 	    public void ShowScoreMessage(int score,Vector3 point)

@@ -30,6 +30,8 @@ public class MainCamera : MonoBehaviour
     {
         BgM.clip = SoundManager.main.soundBg;
         BgM.loop = true;
+        if (GameManager._instance.GetSoundSetting() == 1)
+            StartCoroutine(playForWait());
     }
 
 

@@ -88,10 +88,10 @@ public class PlayerUpGrade : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// While isChange stays true the skin is reassigned every frame, and each pass resets the
-		// frame index to zero, so the animation keeps restarting until the flag is cleared.
+		// The skin is applied once when isChange is set, so its frames then play on.
 		if (isChange) {
 			ChangeAnim (1);
+			isChange = false;
 		}
 	}
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no members; it holds no state and runs no code.
+/// </summary>
+public class PlayerJump : MonoBehaviour {
+}
