@@ -8,10 +8,7 @@ public class MenuTests
     [Fact]
     public void MenuStartsAndTogglesMusic()
     {
-        Host.Reset();
-        Host.SetPlatform(RuntimePlatform.Android);
-        Scenes.Register();
-        Host.Load(0);
+        Game.Open(0);
         Host.Step();
         Assert.Equal(new[] { "startv(0)" }, Host.androidCalls);
         Assert.Equal(1, PlayerPrefs.GetInt("sound"));
