@@ -1,4 +1,5 @@
 // A small working replacement for the DOTween library (only what this game calls); it is not DOTween itself.
+using System;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -7,28 +8,32 @@ namespace DG.Tweening
     {
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            float start = 0;
-            return DOTween.To(target,
-                () => start = target.localPosition.y,
-                f => { Vector3 p = target.localPosition; p.y = start + (endValue - start) * f; target.localPosition = p; },
-                duration);
+            return Move(target, endValue, duration, () => target.localPosition, p => target.localPosition = p, false);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            float start = 0;
-            return DOTween.To(target,
-                () => start = target.position.x,
-                f => { Vector3 p = target.position; p.x = start + (endValue - start) * f; target.position = p; },
-                duration);
+            return Move(target, endValue, duration, () => target.position, p => target.position = p, true);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
+            return Move(target, endValue, duration, () => target.position, p => target.position = p, false);
+        }
+
+        // Moves one axis of a position, x or y, from where it is when the tween starts.
+        static Tweener Move(Transform target, float endValue, float duration, Func<Vector3> get, Action<Vector3> set, bool x)
+        {
             float start = 0;
             return DOTween.To(target,
-                () => start = target.position.y,
-                f => { Vector3 p = target.position; p.y = start + (endValue - start) * f; target.position = p; },
+                () => start = x ? get().x : get().y,
+                f =>
+                {
+                    Vector3 p = get();
+                    if (x) p.x = start + (endValue - start) * f;
+                    else p.y = start + (endValue - start) * f;
+                    set(p);
+                },
                 duration);
         }
 
