@@ -123,7 +123,8 @@ public static class Scenes
         MainCamera mainCamera = camera.AddComponent<MainCamera>();
         mainCamera.endPoint = endPoint;
         mainCamera.pos = new[] { new Vector3(12, 0, 0) };
-        Body("GoIcon", "Untagged").AddComponent<GoIcon>();
+        // The GO sign is a sprite only, with no collider to stop rays such as the boss's lasers.
+        Make("GoIcon").AddComponent<SpriteRenderer>().gameObject.AddComponent<GoIcon>();
 
         EventManager wave = Make("wave", 3, 0).AddComponent<EventManager>();
         wave.spawnPoints = new[] { Make("spawn0", 6, -0.5f).transform, Make("spawn1", 7, -0.5f).transform };

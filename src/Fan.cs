@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// One of the boss's fans. SetLaser turns its laser on for at most the given seconds, or off; the
-/// laser hurts the player it reaches below. A player's bullet breaks the fan: it stays in place
+/// One of the boss's fans. SetLaser turns its laser on for at most the given seconds from the call
+/// (the boss calls it every frame it attacks, so each attack lights it), or off; the laser hurts
+/// the player it reaches below. A player's bullet breaks the fan: it stays in place
 /// with its laser off, and the boss has one fan fewer.
 /// </summary>
 public class Fan : MonoBehaviour {
@@ -16,8 +17,7 @@ public class Fan : MonoBehaviour {
 
     public void SetLaser(bool on, float time)
     {
-        if (on && !isOn)
-            timer = 0;
+        timer = 0;
         isOn = on && !isBroken;
         laserTime = time;
     }

@@ -175,7 +175,8 @@ namespace UnityEngine
             touching = now;
         }
 
-        // Falls under gravity until it rests on a collider that has no Rigidbody.
+        // Falls under gravity until it rests on a collider that has no Rigidbody and that it came
+        // down onto (one beside it, such as an enemy or a shot, is no floor).
         static void Move(Rigidbody body, Collider[] all, float dt)
         {
             if (body.useGravity)
@@ -184,14 +185,15 @@ namespace UnityEngine
                 return;
             Transform t = body.transform;
             Collider[] own = body.gameObject.components.OfType<Collider>().ToArray();
+            float[] bottom = own.Select(c => c.Min.y).ToArray();
             t.position = t.position + body.velocity * dt;
             if (body.velocity.y >= 0)
                 return;
-            foreach (Collider self in own)
-                foreach (Collider ground in all.Where(c => c.Body == null && c.Max.y <= self.Max.y && self.Touches(c)))
+            for (int i = 0; i < own.Length; i++)
+                foreach (Collider ground in all.Where(c => c.Body == null && c.Max.y <= bottom[i] + 1e-3f && own[i].Touches(c)))
                 {
                     Vector3 p = t.position;
-                    t.position = new Vector3(p.x, p.y + ground.Max.y - self.Min.y, p.z);
+                    t.position = new Vector3(p.x, p.y + ground.Max.y - own[i].Min.y, p.z);
                     body.velocity = Vector3.zero;
                 }
         }
