@@ -81,18 +81,9 @@ public class Enemy_Tank_Killer : MonoBehaviour
     {
         if (collision.gameObject.tag == Tag.Bullet)
         {
-            // Damage comes from the player's attack value, not from the bullet.
-            HP -= GameObject.FindGameObjectWithTag(Tag.Player).GetComponent<PlayerMove>().attack;
-
-            if (HP <= 0)
-            {
-                Vector3 v = transform.position;
-                Instantiate(dieExplosion, new Vector3(v.x + 0.5f, v.y - 0.5f, v.z), Quaternion.identity);
-                // Destroy is deferred to the end of the frame, so the red flash below still
-                // starts.
-                Destroy(gameObject);
-            }
-            StartCoroutine(red());
+            // Damage comes from the player's attack value, not from the bullet. OnDamage explodes
+            // the killer with the tank sound at 0 HP.
+            OnDamage(GameObject.FindGameObjectWithTag(Tag.Player).GetComponent<PlayerMove>().attack);
         }
         if (collision.gameObject.tag == Tag.Player)
         {

@@ -262,7 +262,11 @@ public class EnemyTests
         Shoot(e, 4);
         Assert.Equal(20, e.HP);
         Assert.Null(GameObject.Find("boom(Clone)"));
+        System.IO.TextWriter console = Console.Out, log = new System.IO.StringWriter();
+        Console.SetOut(log);
         Shoot(e);
+        Console.SetOut(console);
+        Assert.Contains("play tank die", log.ToString());
         Assert.NotNull(GameObject.Find("boom(Clone)"));
         Assert.True(e == null);
         Assert.Empty(Host.errors);
