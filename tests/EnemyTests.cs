@@ -40,6 +40,16 @@ public class EnemyTests
     static int Lives => PlayerManager.main.life;
     static Transform Point(Component c) => Scenes.Make("point", 0, 0, c.transform).transform;
 
+    // A shot scores once, shows the death frames, and the enemy is removed.
+    static void ShotScoresAndDies(MonoBehaviour e, string score, Sprite[] die)
+    {
+        Shoot(e);
+        Assert.Equal(score, Game.Score);
+        Assert.Contains(Shown(e), die);
+        Assert.True(Until(() => e == null, 1));
+        Assert.Empty(Host.errors);
+    }
+
     static GameObject Prefab(string name, bool collider = false)
     {
         GameObject p = Host.Prefab(Scenes.Make(name));
@@ -115,11 +125,7 @@ public class EnemyTests
         }
         Assert.InRange(max, 6, 6.05f);
         Assert.InRange(min, 2.95f, 3);
-        Shoot(e);
-        Assert.Equal("400", Game.Score);
-        Assert.Contains(Shown(e), e.anima_die);
-        Assert.True(Until(() => e == null, 1));
-        Assert.Empty(Host.errors);
+        ShotScoresAndDies(e, "400", e.anima_die);
     }
 
     [Fact]
@@ -128,11 +134,7 @@ public class EnemyTests
         Enemy_talk e = Talker(2);
         Host.Run(1);
         Assert.Contains(Shown(e), e.anim_talk);
-        Shoot(e);
-        Assert.Equal("600", Game.Score);
-        Assert.Contains(Shown(e), e.anim_die);
-        Assert.True(Until(() => e == null, 1));
-        Assert.Empty(Host.errors);
+        ShotScoresAndDies(e, "600", e.anim_die);
     }
 
     [Fact]
@@ -189,11 +191,7 @@ public class EnemyTests
         Assert.Same(e.anim_shoot[3], firing);
         Host.Run(3);
         Assert.True(X(e) < 2.5f);
-        Shoot(e);
-        Assert.Equal("500", Game.Score);
-        Assert.Contains(Shown(e), e.anim_die);
-        Assert.True(Until(() => e == null, 1));
-        Assert.Empty(Host.errors);
+        ShotScoresAndDies(e, "500", e.anim_die);
     }
 
     [Fact]
@@ -209,11 +207,7 @@ public class EnemyTests
         Assert.Equal(1, Fired.count);
         Host.Run(0.8f);
         Assert.Equal(2, Fired.count);
-        Shoot(e);
-        Assert.Equal("500", Game.Score);
-        Assert.Contains(Shown(e), e.anim_die);
-        Assert.True(Until(() => e == null, 1));
-        Assert.Empty(Host.errors);
+        ShotScoresAndDies(e, "500", e.anim_die);
     }
 
     [Fact]
@@ -229,11 +223,7 @@ public class EnemyTests
         Assert.Equal(1, Fired.count);
         Host.Run(0.8f);
         Assert.Equal(2, Fired.count);
-        Shoot(e);
-        Assert.Equal("500", Game.Score);
-        Assert.Contains(Shown(e), e.anim_die);
-        Assert.True(Until(() => e == null, 1));
-        Assert.Empty(Host.errors);
+        ShotScoresAndDies(e, "500", e.anim_die);
     }
 
     [Fact]
@@ -321,11 +311,7 @@ public class EnemyTests
         Assert.True(shot.isLeft);
         Assert.True(Until(() => shot == null, 2));
         Assert.Equal(2, Lives);
-        Shoot(e);
-        Assert.Equal("500", Game.Score);
-        Assert.Contains(Shown(e), e.sprites_die);
-        Assert.True(Until(() => e == null, 1));
-        Assert.Empty(Host.errors);
+        ShotScoresAndDies(e, "500", e.sprites_die);
     }
 
     [Fact]
