@@ -145,16 +145,8 @@ namespace DG.Tweening
 
         internal override void Goto(float time)
         {
-            // Tweens not reached yet but already started go back to their start, last first.
-            float start = duration;
-            for (int i = items.Count - 1; i >= 0; i--)
-            {
-                start -= items[i].Length;
-                Tween t = items[i].tween;
-                if (t != null && time < start && t.isStarted) t.GotoFull(0);
-            }
             // Tweens reached are put at their point, in order.
-            start = 0;
+            float start = 0;
             foreach (Item item in items)
             {
                 if (time < start) break;
