@@ -112,9 +112,7 @@ public class FishController : MonoBehaviour {
         }
         else if (collision.gameObject.tag == Tag.Bullet)
         {
-            // A bullet hit scores here directly rather than through OnDamage.
-            isDie = true;
-            GameManager._instance.AddScore(addScore);
+            OnDamage();
         }else if(collision.gameObject.tag == Tag.Ground)
         {
             isDie = true;

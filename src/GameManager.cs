@@ -69,6 +69,8 @@ public class GameManager : MonoBehaviour {
 		 	winScore = GameObject.Find("GameWin").transform.Find("scoreCur").GetComponent<UILabel>();
 
 			winScore.text = "0";
+
+			lab_score.text = InfoManager._instance.score.ToString();
         }
 	
 		void Update()

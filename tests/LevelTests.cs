@@ -119,7 +119,8 @@ public class LevelTests
         Assert.Equal("1000", Game.Score);
         Assert.Equal("600", GameObject.Find("scoreShow(Clone)").GetComponent<UILabel>().text);
         Application.LoadLevel(2);
-        Host.Step();
+        Host.Step(2);
+        Assert.Equal("1000", Game.Score);
         GameManager._instance.AddScore(100);
         Assert.Equal("1100", Game.Score);
         Assert.Empty(Host.errors);
@@ -273,6 +274,10 @@ public class LevelTests
         Assert.Equal(0.5f, slow.transform.localPosition.y, 1);
         Scenes.Shoot(slow.transform);
         Host.Run(0.3f);
+        Assert.Equal("400", Game.Score);
+        // a second shot on the falling fish scores nothing
+        Scenes.Shoot(slow.transform);
+        Host.Step(3);
         Assert.Equal("400", Game.Score);
         Assert.NotEqual(Quaternion.identity, slow.transform.localRotation);
         Assert.True(slow.transform.localPosition.y < 0.5f);
