@@ -73,15 +73,14 @@ public class Enemy_flower : MonoBehaviour
 
     void Awake()
     {
-        // Found in Awake so Start can read its PlayerMove. A Player-tagged object must exist by
-        // then.
+        // Found in Awake so Start can read its PlayerMove. Without one, Update looks it up later.
         hero = GameObject.FindGameObjectWithTag(Tag.Player);
     }
 
     void Start()
     {
         groundLayMask = LayerMask.GetMask("Ground");
-        playMove = hero.GetComponent<PlayerMove>();
+        playMove = hero?.GetComponent<PlayerMove>();
         // Seconds per frame. Walk at 7 fps is about 0.143 s, dead at 15 fps about 0.067 s.
         animWalkInterval = 1.0f / animWalkSpeed;
         animKillInterval = 1.0f / animKillSpeed;
@@ -119,6 +118,8 @@ public class Enemy_flower : MonoBehaviour
                 return;
             }
             hero = GameObject.FindGameObjectWithTag(Tag.Player);
+            if (hero == null)
+                return;
             playMove = hero.GetComponent<PlayerMove>();
         }
         else
@@ -143,7 +144,7 @@ public class Enemy_flower : MonoBehaviour
         {
             isGo = true;
         }
-        if (isGo == false)
+        if (isGo == false && HP > 0)
         {
             return;
         }
@@ -400,8 +401,6 @@ public class Enemy_flower : MonoBehaviour
             isDie = true;
             Instantiate(damage_effect, effectPoint.position, Quaternion.identity);
         }
-        // Awarded on every hit. Dead() awards ScoreValue again on removal.
-        GameManager._instance.AddScore(ScoreValue);
         StartCoroutine(damageSpriete());
     }
     IEnumerator damageSpriete()

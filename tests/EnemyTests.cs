@@ -350,6 +350,7 @@ public class EnemyTests
         Shoot(e);
         Assert.NotNull(GameObject.Find("effect(Clone)"));
         Assert.True(Until(() => e == null, 1));
+        Assert.Equal("400", Game.Score);
         Assert.Empty(Host.errors);
     }
 
