@@ -22,7 +22,7 @@ public class Enemy_Mask : MonoBehaviour {
 	void Start () {
 		anim = GetComponent<AnimaController> ();
 
-		player = GameObject.FindGameObjectWithTag (Tag.Player).transform;
+		player = GameObject.FindGameObjectWithTag (Tag.Player)?.transform;
 		idle = Resources.LoadAll<Sprite> ("enemy/enemy13/idle");
 		die = Resources.LoadAll<Sprite> ("enemy/enemy13/die");
 		walk = Resources.LoadAll<Sprite> ("enemy/enemy13/walk");
@@ -113,7 +113,7 @@ public class Enemy_Mask : MonoBehaviour {
 	void OnAtk(){
 		anim.Play(atk,9);
 		// The message is sent on every tick the last frame is showing, not once per cycle.
-		if (anim.index == atk.Length-1) {
+		if (anim.index == atk.Length-1 && player != null) {
 			player.gameObject.SendMessage ("OnDamage");
 		}
 	}
@@ -131,8 +131,7 @@ public class Enemy_Mask : MonoBehaviour {
 			state =State.DIE;
 			
 			if (GameManager._instance.GetSoundSetting()==1) {
-				// Played at the world origin rather than at the enemy.
-				AudioSource.PlayClipAtPoint (SoundManager.main.soundEnemyDie, new Vector3 (0, 0, 0));
+				AudioSource.PlayClipAtPoint (SoundManager.main.soundEnemyDie, transform.position);
 			}
 			GameManager._instance.AddScore(addScore);
 			isDie=true;
