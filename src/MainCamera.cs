@@ -13,7 +13,7 @@ public class MainCamera : MonoBehaviour
     /// <summary>
     /// Carried between frames by SmoothDamp through ref, so it must stay a field.
     /// </summary>
-    float xVelocity = 150f;
+    float xVelocity = 0f;
     public float offsetPosX = 1f;
 
     // Use this for initialization
@@ -60,15 +60,6 @@ public class MainCamera : MonoBehaviour
         else
             player = GameObject.FindGameObjectWithTag (Tag.Player).transform;
 
-        // Clamps the camera to at least 4 units left of the end point. For example, an end point
-        // at x = 30 pins the camera at x = 26, so the player cannot scroll past a stage end.
-        if (endPoint.transform.position.x - transform.position.x <= 4)
-        {
-            //改变位置并获取改变后的位置信息
-            Vector3 tmp = transform.position;
-            transform.position = new Vector3 (endPoint.transform.position.x - 4, tmp.y, tmp.z);
-        }
-        
         if (player == null)
             return;
 
@@ -79,6 +70,14 @@ public class MainCamera : MonoBehaviour
             float curX = Mathf.SmoothDamp (transform.position.x, player.transform.position.x + offsetPosX, ref xVelocity, 0.4f);
             Vector3 tmp = transform.localPosition;
             transform.localPosition = new Vector3 (curX, tmp.y, tmp.z);
+        }
+        // Clamps the camera to at least 4 units left of the end point. For example, an end point
+        // at x = 30 pins the camera at x = 26, so the player cannot scroll past a stage end.
+        if (endPoint.transform.position.x - transform.position.x <= 4)
+        {
+            //改变位置并获取改变后的位置信息
+            Vector3 tmp = transform.position;
+            transform.position = new Vector3 (endPoint.transform.position.x - 4, tmp.y, tmp.z);
         }
         // Keeps the player within 3.6 units ahead of the camera by pushing them back to camera x +
         // 3.6.

@@ -272,7 +272,7 @@ public class EnemyTests
         {
             Host.Step();
             Assert.Equal(Math.Sign(player.position.x - X(e)), Math.Sign(e.transform.localScale.x));
-            Assert.InRange(X(e) - cam.position.x, -3, 3.2f);
+            Assert.InRange(X(e), cam.position.x - 3, cam.position.x + 3.2f);
             (min, max) = (Math.Min(min, X(e)), Math.Max(max, X(e)));
         }
         Assert.True(max - min > 2);

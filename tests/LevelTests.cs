@@ -164,8 +164,7 @@ public class LevelTests
         Host.Run(2);
         player.position = new Vector3(20, -0.5f, 0);
         Host.Run(1);
-        // MainCamera clamps before its follow step, so the camera ends each step up to 0.25 past end - 4
-        Assert.InRange(end.position.x - camera.position.x, 3.75f, 4);
+        Assert.Equal(4, end.position.x - camera.position.x, 3);
         Assert.InRange(player.position.x, camera.position.x + 3.4f, camera.position.x + 3.6f);
         MainCamera.main.UpdateEndPos();
         Assert.Equal(30, end.position.x);
