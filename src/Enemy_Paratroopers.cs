@@ -31,7 +31,7 @@ public class Enemy_Paratroopers : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		anim = transform.GetComponent<AnimaController> ();
-		player = GameObject.FindGameObjectWithTag (Tag.Player).transform;
+		player = GameObject.FindGameObjectWithTag (Tag.Player)?.transform;
 		rigidbody.useGravity = false;
 	
 	}

@@ -23,7 +23,7 @@ public class Enemy_Shoot_Down : MonoBehaviour
     void Start()
     {
         anim = GetComponent<AnimaController>();
-        player = GameObject.FindGameObjectWithTag(Tag.Player).transform;
+        player = GameObject.FindGameObjectWithTag(Tag.Player)?.transform;
         // Seconds of shooting per cycle, from frame count over frame rate. For example, 6 shoot
         // frames at 10 fps give 0.6 s.
         shootTime = anim_shoot.Length / shootSpeed;

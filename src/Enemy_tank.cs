@@ -38,8 +38,8 @@ public class Enemy_tank : MonoBehaviour {
         animator = GetComponent<Animator>();
         mStateInfo = animator.GetCurrentAnimatorStateInfo(0);
 
-        player =  GameObject.FindGameObjectWithTag(Tag.Player).transform;
-        playerMove = player.GetComponent<PlayerMove>();
+        player =  GameObject.FindGameObjectWithTag(Tag.Player)?.transform;
+        playerMove = player?.GetComponent<PlayerMove>();
     }
 
     bool isLeft;
@@ -48,6 +48,8 @@ public class Enemy_tank : MonoBehaviour {
 
     void Update () {
         if (GameManager._instance.state == GameState.Pause)
+            return;
+        if (GameObject.FindGameObjectWithTag(Tag.Player) == null)
             return;
 
         if (player == null)

@@ -55,7 +55,7 @@ public class Enemy_throw : MonoBehaviour {
     void Start () {
 
         anima = GetComponent<AnimaController>();
-        playMove = hero.GetComponent<PlayerMove>();
+        playMove = hero?.GetComponent<PlayerMove>();
     }
 
     public bool canWalk = true;

@@ -12,11 +12,13 @@ public class EventFallBomb : MonoBehaviour {
     void Start()
     {
         enemy.SetActive(false);
-        player = GameObject.FindGameObjectWithTag(Tag.Player).transform;
+        player = GameObject.FindGameObjectWithTag(Tag.Player)?.transform;
     }
 
     void Update()
     {
+        if (GameObject.FindGameObjectWithTag(Tag.Player) == null)
+            return;
         player = GameObject.FindGameObjectWithTag(Tag.Player).transform;
         // Nothing more happens once the enemy object has been destroyed.
         if (enemy == null)
