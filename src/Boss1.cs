@@ -98,7 +98,7 @@ public class Boss1 : MonoBehaviour {
                 {
                     OnRandState(30, 50, 20);
                 }
-                else if (HP >= startHP * 0.2f && HP < startHP * 0.5f)
+                else if (HP >= startHP * 0.2f && HP <= startHP * 0.5f)
                 {
                     OnRandState(1, 50, 49);
                     speedFly = Random.Range(2, 4);

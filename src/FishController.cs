@@ -57,7 +57,7 @@ public class FishController : MonoBehaviour {
     void Update () {
         if (isDie)
         {
-            GetComponent<SpriteRenderer>().color = new Color(255f, 0f, 0f, 50f);
+            GetComponent<SpriteRenderer>().color = new Color(1f, 0f, 0f, 50f / 255f);
             // A dead fish spins two full turns per second and falls under gravity before its
             // parent is removed.
             transform.Rotate(0, 0, 360 * Time.deltaTime * 2);
