@@ -254,15 +254,15 @@ public class Boss1 : MonoBehaviour {
     {
         // The integer overload excludes the max, giving 101 values, 0–100. With the defaults, idle
         // is 0–19, attack 20–69 and follow 70–100.
-        int temp = Random.Range(0,101);
-        if(temp >= 0 && temp < idle)
+        int roll = Random.Range(0,101);
+        if(roll >= 0 && roll < idle)
         {
             state = boss1State.IDLE;
             // randStateRate also sets how long the chosen state lasts: 3 s idle, 8 s attack, 6 s
             // follow.
             randStateRate = 3;
         }   //Idle  20%
-        else if(temp >= idle && temp < atk + idle)
+        else if(roll >= idle && roll < atk + idle)
         {
             state = boss1State.ATK;
             randStateRate = 8;

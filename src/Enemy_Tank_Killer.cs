@@ -58,20 +58,20 @@ public class Enemy_Tank_Killer : MonoBehaviour
         Vector3 center = transform.position;
         // Sphere of radius 0.5, 0.2 below centre, on the z = 0 plane. The player gets OnDamage
         // every Update while overlapping.
-        Collider[] objMasks = Physics.OverlapSphere(new Vector3(center.x, center.y - 0.2f, 0), 0.5f);
+        Collider[] hits = Physics.OverlapSphere(new Vector3(center.x, center.y - 0.2f, 0), 0.5f);
         // 检测范围没有目标对象时直接返回
-        if (objMasks.Length == 0)
+        if (hits.Length == 0)
         {
             return;
         }
 
-        foreach (Collider obj in objMasks)
+        foreach (Collider hit in hits)
         {
             // 检测到玩家时触发玩家受伤事件
-            GameObject objc = obj.gameObject;
-            if (objc.transform.gameObject.tag == Tag.Player)
+            GameObject hitObject = hit.gameObject;
+            if (hitObject.transform.gameObject.tag == Tag.Player)
             {
-                objc.gameObject.SendMessage("OnDamage");
+                hitObject.gameObject.SendMessage("OnDamage");
                 print("aaaaaaaaaaaaaa");
             }
         }
@@ -105,8 +105,8 @@ public class Enemy_Tank_Killer : MonoBehaviour
         // The explosion and sound happen only once, even if more hits arrive before removal.
         if (HP <= 0 && isDie == false)
         {
-            Vector3 v = transform.position;
-            Instantiate(dieExplosion, new Vector3(v.x + 0.5f, v.y - 0.5f, v.z), Quaternion.identity);
+            Vector3 pos = transform.position;
+            Instantiate(dieExplosion, new Vector3(pos.x + 0.5f, pos.y - 0.5f, pos.z), Quaternion.identity);
             AudioSource.PlayClipAtPoint(SoundManager.main.soundTankDie, transform.position);
             Destroy(gameObject);
             isDie = true;

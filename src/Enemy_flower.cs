@@ -373,8 +373,8 @@ public class Enemy_flower : MonoBehaviour
         else
         {
             transform.localScale = new Vector3(-1f, 1f, 1f);
-            RaycastHit hit2;
-            if (!Physics.Raycast(transform.position, Vector3.right, out hit2, 0.2f, groundLayMask))
+            RaycastHit hit;
+            if (!Physics.Raycast(transform.position, Vector3.right, out hit, 0.2f, groundLayMask))
             {
                 transform.Translate(Vector3.right * 1f * Time.deltaTime);
             }

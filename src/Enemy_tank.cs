@@ -138,16 +138,16 @@ public class Enemy_tank : MonoBehaviour {
     {
         // There is a one in three chance to fire, otherwise it walks. Direction is re-rolled only
         // when coming out of fire, so consecutive walks keep their direction.
-        int R = Random.Range(0, 3);
-        if(R == 0)
+        int roll = Random.Range(0, 3);
+        if(roll == 0)
         {
             StartCoroutine(shoot());
         }else
         {
             if (anim_now != "walk")
             {
-                int R2 = Random.Range(0, 2);
-                if (R2 == 0)
+                int leftRoll = Random.Range(0, 2);
+                if (leftRoll == 0)
                     isLeft = true;
                 else
                     isLeft = false;

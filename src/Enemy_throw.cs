@@ -91,8 +91,8 @@ public class Enemy_throw : MonoBehaviour {
                 // The throw phase lasts one pass of the throw sprites: frame count divided by
                 // speed. For example, 16 frames at 8 per second gives 2 s, then idle until 2 +
                 // coolTimer seconds before the cycle restarts.
-                float thTime = enemy1ThrowSprites.Length / animThrowSpeed;
-                if (timer < thTime)
+                float throwTime = enemy1ThrowSprites.Length / animThrowSpeed;
+                if (timer < throwTime)
                     state = EnemyState.THROW;
                 else
                 {
@@ -101,7 +101,7 @@ public class Enemy_throw : MonoBehaviour {
                     // releases at most one bomb.
                     canThrow = true;
                 }
-                if (timer >= thTime + coolTimer)
+                if (timer >= throwTime + coolTimer)
                     timer = 0;
             }
 

@@ -88,15 +88,15 @@ public class GameManager : MonoBehaviour {
 
 			if(isCount)
 			{
-				int sVal = InfoManager._instance.score;
+				int score = InfoManager._instance.score;
 				// The label text is the counter, so it must hold an integer. Start sets it to "0".
-				int currVal = int.Parse(winScore.text);
-				if(currVal < sVal)
+				int shown = int.Parse(winScore.text);
+				if(shown < score)
 				{
 					// The step is score/60, so the count takes about 60 frames. For example, a
 					// score of 600 rises 10 per frame. Scores below 60 step by 1. It stops on the score.
-					currVal = Mathf.Min(sVal, currVal + Mathf.Max(1, sVal/60));
-					winScore.text = currVal.ToString();
+					shown = Mathf.Min(score, shown + Mathf.Max(1, score/60));
+					winScore.text = shown.ToString();
 				}
 				else
 				{
@@ -198,11 +198,11 @@ public class GameManager : MonoBehaviour {
 		public void OnTryAgin()
 		{
 			InfoManager._instance.ClearScore();
-			int l = Application.loadedLevel;
+			int level = Application.loadedLevel;
 			bt_pause.SetActive(true);
 			// LoadLevel completes after this frame, so the check below still sees the current
 			// scene, and the restart message is still sent.
-			Application.LoadLevel(l);
+			Application.LoadLevel(level);
 			if(Application.loadedLevel == 1 && GameObject.Find("GameManager") != null)
 			{
 				Destroy(GameObject.Find("GameManager"));
