@@ -125,7 +125,7 @@ public class Enemy_Mask : MonoBehaviour {
 		}
 
 	}
-	public void OnDamage(int vaule=10){
+	public void OnDamage(int value=10){
 		if (!isDie) 
 		{
 			state =State.DIE;

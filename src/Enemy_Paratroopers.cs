@@ -38,7 +38,7 @@ public class Enemy_Paratroopers : MonoBehaviour {
 	private float timer;
 	public GameObject bullet;
 	public Transform shootPos;
-	private float z_rotaion;
+	private float z_rotation;
 	bool canShoot= true;
 	// Update is called once per frame
 	void Update () {
@@ -115,9 +115,9 @@ public class Enemy_Paratroopers : MonoBehaviour {
 						// re-armed in the idle part.
 						if (anim.index==3 && canShoot)
 						{
-						// z_rotaion comes from LookAtPlayer: 180 when the player is to the right,
+						// z_rotation comes from LookAtPlayer: 180 when the player is to the right,
 						// 0 otherwise.
-						Instantiate(bullet,shootPos.position,Quaternion.Euler(0,0,z_rotaion));canShoot=false;}
+						Instantiate(bullet,shootPos.position,Quaternion.Euler(0,0,z_rotation));canShoot=false;}
 					}else
 					{
 						canShoot=true;
@@ -154,11 +154,11 @@ public class Enemy_Paratroopers : MonoBehaviour {
 		if (transform.position.x <player.position.x)
 		{
 			transform.localScale = new Vector3(-1,1,1);
-			z_rotaion = 180;
+			z_rotation = 180;
 		}else
 		{
 			transform.localScale = new Vector3(1,1,1);
-			z_rotaion = 0;
+			z_rotation = 0;
 		}
 	}
 	public void OnCollisionEnter(Collision col){

@@ -8,7 +8,7 @@ public class Enemy_Shoot2 : MonoBehaviour {
 	Transform player;
 	public GameObject bullet;
 	public Transform shootPos;
-	private int i=0;
+	private int tickCount=0;
 	private bool isDie;
 	private float z_rotation;
 	public int addScore=500;
@@ -59,25 +59,25 @@ public class Enemy_Shoot2 : MonoBehaviour {
 					transform.localScale = new Vector3(1,1,1);
 					z_rotation = 0;
 				}
-				// i counts Update calls spent on frame 3. Every ninth call fires a bullet and
+				// tickCount counts Update calls spent on frame 3. Every ninth call fires a bullet and
 				// resets the count.
 				if(anim.index==3 )
 				{
-					i++;
-					if (i==9)
+					tickCount++;
+					if (tickCount==9)
 					{
-							Instantiate(bullet,shootPos.position,Quaternion.Euler(0,0,z_rotation));i=0;
+							Instantiate(bullet,shootPos.position,Quaternion.Euler(0,0,z_rotation));tickCount=0;
 					}
 				}
 
 			}
 		
-			// This runs whenever the enemy is alive and shares counter i with firing. Every ninth
+			// This runs whenever the enemy is alive and shares tickCount with firing. Every ninth
 			// Update on frame 10 moves the enemy 0.1 units toward the player.
 			if (anim.index==10)
 			{
-				i++;
-				if (i==9)
+				tickCount++;
+				if (tickCount==9)
 				{
 					Vector3 pos = transform.localPosition;
 					if (transform.position.x <player.position.x)
@@ -87,7 +87,7 @@ public class Enemy_Shoot2 : MonoBehaviour {
 					{
 						transform.localPosition = new Vector3(pos.x-0.1f,pos.y,pos.z);
 					}
-					i=0;
+					tickCount=0;
 				}
 			}
 		}

@@ -15,7 +15,7 @@ public class Enemy_WC : MonoBehaviour
     public float dis_attention = 4;             //发现玩家距离
     public GameObject bullet;
     public Transform throwPoint;
-    private int i = 0;
+    private int tickCount = 0;
     // Use this for initialization
     void Start()
     {
@@ -82,11 +82,11 @@ public class Enemy_WC : MonoBehaviour
                 // per second, so about one throw per pass.
                 if (anim.index == 12)
                 {
-                    i++;
-                    if (i == 9)
+                    tickCount++;
+                    if (tickCount == 9)
                     {
                         Instantiate(bullet, throwPoint.position, Quaternion.identity);
-                        i = 0;
+                        tickCount = 0;
                     }
                 }
             }

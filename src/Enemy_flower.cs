@@ -59,8 +59,8 @@ public class Enemy_flower : MonoBehaviour
 
     public float attackDistance = 2;
     public float dis;
-    private PlayerMove playMove;
-    private int groundLayMask;
+    private PlayerMove playerMove;
+    private int groundLayerMask;
     private bool isPartrol;
     private float idleKindTimer;
     private bool partrolLeft;
@@ -79,8 +79,8 @@ public class Enemy_flower : MonoBehaviour
 
     void Start()
     {
-        groundLayMask = LayerMask.GetMask("Ground");
-        playMove = hero?.GetComponent<PlayerMove>();
+        groundLayerMask = LayerMask.GetMask("Ground");
+        playerMove = hero?.GetComponent<PlayerMove>();
         // Seconds per frame. Walk at 7 fps is about 0.143 s, dead at 15 fps about 0.067 s.
         animWalkInterval = 1.0f / animWalkSpeed;
         animKillInterval = 1.0f / animKillSpeed;
@@ -120,7 +120,7 @@ public class Enemy_flower : MonoBehaviour
             hero = GameObject.FindGameObjectWithTag(Tag.Player);
             if (hero == null)
                 return;
-            playMove = hero.GetComponent<PlayerMove>();
+            playerMove = hero.GetComponent<PlayerMove>();
         }
         else
         {
@@ -149,7 +149,7 @@ public class Enemy_flower : MonoBehaviour
             return;
         }
         // Dropping hero makes the next Update look the player up again.
-        if (playMove.status == PlayerStatus.DIE)
+        if (playerMove.status == PlayerStatus.DIE)
         {
             state = EnemyState.IDLE;
             Idle();
@@ -255,7 +255,7 @@ public class Enemy_flower : MonoBehaviour
             {
                 transform.localScale = new Vector3(1f, 1f, 1f);
                 RaycastHit hit;
-                if (!Physics.Raycast(transform.position, Vector3.left, out hit, 0.2f, groundLayMask))
+                if (!Physics.Raycast(transform.position, Vector3.left, out hit, 0.2f, groundLayerMask))
                 {
                     transform.Translate(Vector3.left * 1f * Time.deltaTime);
                 }
@@ -334,7 +334,7 @@ public class Enemy_flower : MonoBehaviour
             // Damages the player once per kill-animation loop.
             if (killIndex == 2)
             {
-                playMove.OnDamage();
+                playerMove.OnDamage();
             }
         }
         // A slow 0.1 units/s drift, with direction taken from the patrol flag rather than the
@@ -365,7 +365,7 @@ public class Enemy_flower : MonoBehaviour
         {
             transform.localScale = new Vector3(1f, 1f, 1f);
             RaycastHit hit;
-            if (!Physics.Raycast(transform.position, Vector3.left, out hit, 0.2f, groundLayMask))
+            if (!Physics.Raycast(transform.position, Vector3.left, out hit, 0.2f, groundLayerMask))
             {
                 transform.Translate(Vector3.left * 1f * Time.deltaTime);
             }
@@ -374,7 +374,7 @@ public class Enemy_flower : MonoBehaviour
         {
             transform.localScale = new Vector3(-1f, 1f, 1f);
             RaycastHit hit;
-            if (!Physics.Raycast(transform.position, Vector3.right, out hit, 0.2f, groundLayMask))
+            if (!Physics.Raycast(transform.position, Vector3.right, out hit, 0.2f, groundLayerMask))
             {
                 transform.Translate(Vector3.right * 1f * Time.deltaTime);
             }
@@ -401,9 +401,9 @@ public class Enemy_flower : MonoBehaviour
             isDie = true;
             Instantiate(damage_effect, effectPoint.position, Quaternion.identity);
         }
-        StartCoroutine(damageSpriete());
+        StartCoroutine(damageSprite());
     }
-    IEnumerator damageSpriete()
+    IEnumerator damageSprite()
     {
         // The first dead sprite stays until the current animation steps to its next frame.
         enemy1SpriteRenderer.sprite = enemy1DeadSprites[0];

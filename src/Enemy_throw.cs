@@ -17,7 +17,7 @@ public class Enemy_throw : MonoBehaviour {
 
     public EnemyState state = EnemyState.WALK;
 
-    PlayerMove playMove;
+    PlayerMove playerMove;
 
     public Transform throwPos;
     public GameObject EnemyBomb;
@@ -55,7 +55,7 @@ public class Enemy_throw : MonoBehaviour {
     void Start () {
 
         anima = GetComponent<AnimaController>();
-        playMove = hero?.GetComponent<PlayerMove>();
+        playerMove = hero?.GetComponent<PlayerMove>();
     }
 
     public bool canWalk = true;
@@ -71,7 +71,7 @@ public class Enemy_throw : MonoBehaviour {
             return;
         
         hero = GameObject.FindGameObjectWithTag(Tag.Player);
-        playMove = hero.GetComponent<PlayerMove>();
+        playerMove = hero.GetComponent<PlayerMove>();
         // A dead enemy only plays its die animation. The state switch below has no DEAD case.
         if (isDie){
             Dead();
@@ -169,7 +169,7 @@ public class Enemy_throw : MonoBehaviour {
         anima.Play(enemy1KillSprites, animKillSpeed);
         if(anima.index == 1)
         {
-            playMove.OnDamage();
+            playerMove.OnDamage();
         }
     }
 
@@ -202,7 +202,7 @@ public class Enemy_throw : MonoBehaviour {
     /// Score and death sound happen once, and state and isDie switch together. The damage argument
     /// does not change the outcome.
     /// </summary>
-    public void OnDamage(int vaule = 10)
+    public void OnDamage(int value = 10)
     {
         if (isDie)
             return;

@@ -14,7 +14,7 @@ public class EventManager : MonoBehaviour {
 	
 	    public int spawnSpeed = 2;
 	
-		int nums;
+		int spawnedCount;
 	
 	    float timer;
 	
@@ -73,7 +73,7 @@ public class EventManager : MonoBehaviour {
 	            if (timer >= spawnSpeed)
 	            {
 	                canSpawn = true; ;
-	                if (count > nums)
+	                if (count > spawnedCount)
 	                {
 	                    spawnEnemys();
 	                }
@@ -82,7 +82,7 @@ public class EventManager : MonoBehaviour {
 	
 	            // Cleared means everything has spawned and no child is left, which is why spawned
 	            // enemies are parented here. With count 0 this passes right after the trigger.
-	            if (nums == count && transform.childCount == 0)
+	            if (spawnedCount == count && transform.childCount == 0)
 	            {
 	                isGo = true;
 	            }
@@ -112,7 +112,7 @@ public class EventManager : MonoBehaviour {
 	        int index = Random.Range(0, enemys.Length);
 	        GameObject go = Instantiate(enemys[index], point, Quaternion.identity) as GameObject;
 	        go.transform.SetParent(this.transform);
-	        nums++;
+	        spawnedCount++;
 	
 	        canSpawn = false;
 	    }

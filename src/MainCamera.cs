@@ -7,7 +7,7 @@ public class MainCamera : MonoBehaviour
     public static MainCamera main;
     Transform player;
     public GameObject endPoint;
-    AudioSource BgM;
+    AudioSource bgMusic;
     public Vector3[] pos;
     public int curPosIndex;
     /// <summary>
@@ -20,16 +20,16 @@ public class MainCamera : MonoBehaviour
     void Awake()
     {
         player = GameObject.FindGameObjectWithTag (Tag.Player).transform;
-        BgM = GetComponent<AudioSource> ();
-        BgM.playOnAwake = false;
+        bgMusic = GetComponent<AudioSource> ();
+        bgMusic.playOnAwake = false;
         endPoint.transform.position = pos [curPosIndex];
         main = this;
     }
 
     void Start()
     {
-        BgM.clip = SoundManager.main.soundBg;
-        BgM.loop = true;
+        bgMusic.clip = SoundManager.main.soundBg;
+        bgMusic.loop = true;
         if (GameManager._instance.GetSoundSetting() == 1)
             StartCoroutine(playForWait());
     }
@@ -38,7 +38,7 @@ public class MainCamera : MonoBehaviour
     IEnumerator playForWait()
     {
         yield return new WaitForSeconds (2f);
-        BgM.Play ();
+        bgMusic.Play ();
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public class PlayerGround : MonoBehaviour {
 
     int index;
     float timer;
-    int[] lenghts;
+    int[] lengths;
 
     void Start()
     {
@@ -31,7 +31,7 @@ public class PlayerGround : MonoBehaviour {
             timer -= 1f / animSpeed;
             index++;
         }
-        index %= lenghts[body];
+        index %= lengths[body];
         GetComponent<SpriteRenderer>().sprite = Bodies()[body][index];
     }
 
@@ -66,8 +66,8 @@ public class PlayerGround : MonoBehaviour {
     public void SetLenght()
     {
         Sprite[][] bodies = Bodies();
-        lenghts = new int[bodies.Length];
+        lengths = new int[bodies.Length];
         for (int i = 0; i < bodies.Length; i++)
-            lenghts[i] = bodies[i].Length;
+            lengths[i] = bodies[i].Length;
     }
 }
