@@ -218,20 +218,15 @@ public class Boss1 : MonoBehaviour {
             // total, which fits inside follow's 6 s. It is built once per follow period.
             tween_follow = DOTween.Sequence();
 
-            Tween dt0 = transform.DOMoveX(19.8f, 1);
-            Tween dt1 = transform.DOMoveY(-1, 1);
-            Tween dt2 = transform.DOMoveX(9, 1);
-            Tween dt3 = transform.DOMoveY(0.43f, 1);
-            Tween dt4 = transform.DOMoveX(16.3f, 1);
-            tween_follow.Append(dt0);
+            tween_follow.Append(transform.DOMoveX(19.8f, 1));
             tween_follow.AppendInterval(0.1f);
-            tween_follow.Append(dt1);
+            tween_follow.Append(transform.DOMoveY(-1, 1));
             tween_follow.AppendInterval(0.1f);
-            tween_follow.Append(dt2);
+            tween_follow.Append(transform.DOMoveX(9, 1));
             tween_follow.AppendInterval(0.1f);
-            tween_follow.Append(dt3);
+            tween_follow.Append(transform.DOMoveY(0.43f, 1));
             tween_follow.AppendInterval(0.1f);
-            tween_follow.Append(dt4);
+            tween_follow.Append(transform.DOMoveX(16.3f, 1));
 
             tween_follow.Pause();
             if (isDie) return;

@@ -68,10 +68,9 @@ public class Enemy_Tank_Killer : MonoBehaviour
         foreach (Collider hit in hits)
         {
             // 检测到玩家时触发玩家受伤事件
-            GameObject hitObject = hit.gameObject;
-            if (hitObject.transform.gameObject.tag == Tag.Player)
+            if (hit.gameObject.tag == Tag.Player)
             {
-                hitObject.gameObject.SendMessage("OnDamage");
+                hit.gameObject.SendMessage("OnDamage");
                 print("aaaaaaaaaaaaaa");
             }
         }

@@ -316,7 +316,7 @@ public class Enemy_flower : MonoBehaviour
                         EnemyBombs[i].GetComponent<EnemyBulletFlower>().shootDir = EnemyBulletFlower.ShootDirction.Left_Up;
                     }
                     // The spawn z is set to 0.
-                    Instantiate(EnemyBombs[i], new Vector3(throwPos.position.x, throwPos.position.y), Quaternion.Euler(0, 0, 0));
+                    Instantiate(EnemyBombs[i], new Vector3(throwPos.position.x, throwPos.position.y), Quaternion.identity);
                 }
             }
         }

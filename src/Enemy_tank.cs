@@ -102,7 +102,7 @@ public class Enemy_tank : MonoBehaviour {
                 }
 
 
-                int R = Random.Range(0, 20);
+                Random.Range(0, 20);
                 if (isLeft)
                     transform.Translate(Vector3.left * Time.deltaTime * 2);
                 else

@@ -159,7 +159,7 @@ public class Enemy_throw : MonoBehaviour {
             else
                 EnemyBomb.GetComponent<EnemyBomb>().isLeft = true;
 
-            Instantiate(EnemyBomb, new Vector3(throwPos.position.x, throwPos.position.y), Quaternion.Euler(0, 0, 0));
+            Instantiate(EnemyBomb, new Vector3(throwPos.position.x, throwPos.position.y), Quaternion.identity);
             canThrow = false;
         }
     }

@@ -72,7 +72,7 @@ public class EventManager : MonoBehaviour {
 	            // The first enemy appears only after spawnSpeed seconds, not on the trigger frame.
 	            if (timer >= spawnSpeed)
 	            {
-	                canSpawn = true; ;
+	                canSpawn = true;
 	                if (count > spawnedCount)
 	                {
 	                    spawnEnemys();
@@ -110,7 +110,7 @@ public class EventManager : MonoBehaviour {
 	        point = new Vector3(x, point.y, point.z);
 	
 	        int index = Random.Range(0, enemys.Length);
-	        GameObject go = Instantiate(enemys[index], point, Quaternion.identity) as GameObject;
+	        GameObject go = Instantiate(enemys[index], point, Quaternion.identity);
 	        go.transform.SetParent(this.transform);
 	        spawnedCount++;
 	

@@ -153,7 +153,7 @@ public class GameManager : MonoBehaviour {
 
 	        Vector2 scrPos = Camera.main.WorldToScreenPoint(player.transform.position);
 
-	        GameObject go = Instantiate(ScoreShowPre, scrPos, Quaternion.identity) as GameObject;
+	        GameObject go = Instantiate(ScoreShowPre, scrPos, Quaternion.identity);
 
 	        go.GetComponent<UILabel>().text = score.ToString();
 	    }
